@@ -1,5 +1,5 @@
 using System;
-using Core.Common;
+using AtomicConst;
 
 namespace AtomicBiz.View_Models
 {
@@ -20,7 +20,7 @@ namespace AtomicBiz.View_Models
         /// </summary>
         public DailyStatsViewModel PreviousDay { get; set; }
 
-        public string DateString => string.Format("{0}", Core.Common.DateHelper.ConvertToLocalString(Date, false));
+        public string DateString => string.Format("{0}", AtomicConst.DateHelper.ConvertToLocalString(Date, false));
 
         public long WordCountInt
         {

@@ -67,7 +67,7 @@ namespace AtomicBiz.View_Models
 
         public void SortListOfMe(List<TreeItemViewModel> items)
         {
-            foreach (var item in items)
+            foreach (var item in items.ToList())
             {
                 var results = items.Where(i => i.ParentId == item.ID);
                 if(results.Count() > 0)
