@@ -82,6 +82,16 @@ namespace AtomicBiz
 
         public string AutoBackupLocation { get; set; }
 
+        public bool ShowStartPage { get; set; }
+
+        public bool DarkTheme { get; set; }
+
+        public bool DailyWordCount { get; set; }
+
+        public bool SceneWordCount { get; set; }
+
+        public string LastUpdatedDate { get; set; }
+
         readonly string _ParamAddFileFolder = "AddFileFolder";
         readonly string _ParamAddImageFolder = "AddImageFolder";
         readonly string _ParamNewBookFolder = "NewBookFolder";
@@ -104,6 +114,11 @@ namespace AtomicBiz
         readonly string _ParamAutoBackup = "AutoBackup";
         readonly string _ParamAutoBackupLocation = "AutoBackupLocation";
         readonly string _ParamSingleClickOpen = "SingleClickOpen";
+        readonly string _ParamShowStartPage = "ShowStartPage";
+        readonly string _ParamDarkTheme = "DarkTheme";
+        readonly string _ParamDailyWordCount = "DailyWordCount";
+        readonly string _ParamSceneWordCount = "SceneWordCount";
+        readonly string _ParamLastUpdatedDate = "LastUpdatedDate";
 
         readonly string _ParamAlignment = "Alignment";
         readonly string _ParamIndentationLeft = "IndentationLeft";
@@ -141,6 +156,11 @@ namespace AtomicBiz
 
             AutoBackup = false;
             SingleClickOpen = false;
+            ShowStartPage = true;
+            DarkTheme = false;
+            DailyWordCount = true;
+            SceneWordCount = true;
+            LastUpdatedDate = string.Empty;
             Size = new Rectangle(5, 5, 1000, 600);
 
             DefaultFont = "Calibri";
@@ -290,6 +310,36 @@ namespace AtomicBiz
                     if (s.GetSettingsValue(0) == _ParamSingleClickOpen)
                     {
                         SingleClickOpen = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamShowStartPage)
+                    {
+                        ShowStartPage = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamDarkTheme)
+                    {
+                        DarkTheme = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamDailyWordCount)
+                    {
+                        DailyWordCount = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamSceneWordCount)
+                    {
+                        SceneWordCount = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamLastUpdatedDate)
+                    {
+                        LastUpdatedDate = s.GetSettingsValue(1);
                         continue;
                     }
 
@@ -488,6 +538,11 @@ namespace AtomicBiz
                 sl.Add(NewParam(_ParamEmDashes, BoolValue(EmDashes)));
                 sl.Add(NewParam(_ParamAutoBackup, BoolValue(AutoBackup)));
                 sl.Add(NewParam(_ParamSingleClickOpen, BoolValue(SingleClickOpen)));
+                sl.Add(NewParam(_ParamShowStartPage, BoolValue(ShowStartPage)));
+                sl.Add(NewParam(_ParamDarkTheme, BoolValue(DarkTheme)));
+                sl.Add(NewParam(_ParamDailyWordCount, BoolValue(DailyWordCount)));
+                sl.Add(NewParam(_ParamSceneWordCount, BoolValue(SceneWordCount)));
+                sl.Add(NewParam(_ParamLastUpdatedDate, LastUpdatedDate));
                 // AutoBackupLocation has no constructor default, so it is written from null until
                 // it is read or set.
                 sl.Add(NewParam(_ParamAutoBackupLocation, AutoBackupLocation));

@@ -34,6 +34,7 @@ namespace AtomicBiz
         private readonly string _ParamRightSectionOpen = "RightSectionOpen";
         private readonly string _ParamRightSectionWidth = "RightSectionWidth";
         private readonly string _ParamLeftSectionWidth = "LeftSectionWidth";
+        private readonly string _ParamExcludeFromBackups = "ExcludeFromBackups";
 
         public bool SpellCheckerConfiguration { get; set; }
         public bool IgnoreEmails { get; set; }
@@ -48,6 +49,7 @@ namespace AtomicBiz
 
         public bool LeftSectionOpen { get; set; }
         public bool RightSectionOpen { get; set; }
+        public bool ExcludeFromBackups { get; set; }
 
         public string SpellingDictionary { get; set; }
         public ItemSection OpenLeftSection { get; set; }
@@ -107,6 +109,7 @@ namespace AtomicBiz
             AutoCorrect = true;
             LeftSectionOpen = true;
             RightSectionOpen = false;
+            ExcludeFromBackups = false;
         }
 
         /// <summary>
@@ -176,6 +179,10 @@ namespace AtomicBiz
                     {
                         RightSectionOpen = StringsHelper.GetSettingsValue(text, 1) == "True";
                     }
+                    else if (StringsHelper.GetSettingsValue(text, 0) == _ParamExcludeFromBackups)
+                    {
+                        ExcludeFromBackups = StringsHelper.GetSettingsValue(text, 1) == "True";
+                    }
                     else if (StringsHelper.GetSettingsValue(text, 0) == _ParamIgnoreEmails)
                     {
                         IgnoreEmails = StringsHelper.GetSettingsValue(text, 1) == "True";
@@ -240,6 +247,7 @@ namespace AtomicBiz
                 GeneralHelper.WriteFile(
                     new List<string> { NewParam(_ParamRightSectionOpen, RightSectionOpen.ToString()),
                                        NewParam(_ParamLeftSectionOpen, LeftSectionOpen.ToString()),
+                                       NewParam(_ParamExcludeFromBackups, BoolValue(ExcludeFromBackups)),
                                        
                                        NewParam(_ParamOpenLeftSection, OpenLeftSection.ToString()),
                                        NewParam(_ParamActiveItem, ActiveItemId.ToString()),

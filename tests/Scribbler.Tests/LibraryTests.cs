@@ -15,12 +15,12 @@ namespace Scribbler.Tests
     public class SettingsTests : TestBase
     {
         [Fact]
-        public void SettingsAreWrittenAndReadBack()
+        public void SettingsAreSavedAndLoadedBack()
         {
-            string appFile = Path.Combine(NewFolder(), "app.txt");
-            new AppSettings { NewBookFolder = "/books", DocumentZoomFactor = 1.5f, SmartQuotes = false, PrintLayout = false, Size = new Rectangle(1, 2, 3, 4), DefaultFontSizeNotes = 12 }.WriteSettingsFile(appFile);
-            var app = new AppSettings();
-            app.ReadSettingsFile(appFile);
+            NewBook();
+            var service = new AtomicService.SettingsService();
+            service.SaveAppSettings(new AppSettings { NewBookFolder = "/books", DocumentZoomFactor = 1.5f, SmartQuotes = false, PrintLayout = false, Size = new Rectangle(1, 2, 3, 4), DefaultFontSizeNotes = 12, ShowStartPage = false, DarkTheme = true, DailyWordCount = false, SceneWordCount = false, LastUpdatedDate = "1/2/2026" });
+            var app = service.LoadAppSettings();
             Assert.True(app.SettingsFileRead);
             Assert.Equal("/books", app.NewBookFolder);
             Assert.Equal(1.5f, app.DocumentZoomFactor);
@@ -28,11 +28,11 @@ namespace Scribbler.Tests
             Assert.False(app.PrintLayout);
             Assert.Equal(new Rectangle(1, 2, 3, 4), app.Size);
             Assert.Equal(12, app.DefaultFontSizeNotes);
+            Assert.Equal(new object[] { false, true, false, false, "1/2/2026" }, new object[] { app.ShowStartPage, app.DarkTheme, app.DailyWordCount, app.SceneWordCount, app.LastUpdatedDate });
 
-            string projectFile = Path.Combine(NewFolder(), "project.txt");
-            new ProjectSettings { OpenItems = { 3, 7 }, OpenNotes = { 9 }, ActiveItemId = 7, OpenLeftSection = ItemSection.Fragment, LeftSectionWidth = 220, RightSectionOpen = true, SpellingAsYouType = false }.WriteSettingsFile(projectFile);
-            var project = new ProjectSettings();
-            project.ReadSettingsFile(projectFile);
+            service.SaveProjectSettings(new ProjectSettings { OpenItems = { 3, 7 }, OpenNotes = { 9 }, ActiveItemId = 7, OpenLeftSection = ItemSection.Fragment, LeftSectionWidth = 220, RightSectionOpen = true, SpellingAsYouType = false, ExcludeFromBackups = true });
+            var project = service.LoadProjectSettings();
+            Assert.True(File.Exists(Book.GetInstance().DatabaseFolder + "\\project.txt"));
             Assert.Equal(new[] { 3, 7 }, project.OpenItems);
             Assert.Equal(new[] { 9 }, project.OpenNotes);
             Assert.Equal(7, project.ActiveItemId);
@@ -40,6 +40,7 @@ namespace Scribbler.Tests
             Assert.Equal(220, project.LeftSectionWidth);
             Assert.True(project.RightSectionOpen);
             Assert.False(project.SpellingAsYouType);
+            Assert.True(project.ExcludeFromBackups);
         }
 
         [Fact]

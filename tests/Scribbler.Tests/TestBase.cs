@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using AtomicBiz;
+using AtomicConst;
+using AtomicDb;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +39,29 @@ namespace Scribbler.Tests
             string file = book.BookFolder + "\\atomic.scribbler";
             Assert.True(book.OpenBook(file));
             return file;
+        }
+
+        /// <summary>
+        /// A new book with chapter 4 holding scenes 5 ("one two three") and 6 ("four five"), note 7
+        /// under scene 5, fragment scene 8 ("six") and research folder 9.
+        /// </summary>
+        protected static string SampleBook()
+        {
+            string file = NewBook();
+            Db.Execute(@"INSERT INTO items (id, parent_id, item_type, item_section, caption, tree_position) VALUES
+                (4, 1, @p0, 0, 'Chapter', 0), (5, 4, @p1, 0, 'Scene one', 0), (6, 4, @p1, 0, 'Scene two', 1),
+                (7, 5, @p2, 0, 'Note', 0), (8, 2, @p1, 1, 'Fragment', 0), (9, 3, @p3, 2, 'Places', 0)",
+                (int)ItemType.Chapter, (int)ItemType.Scene, (int)ItemType.Note, (int)ItemType.Folder);
+            WriteDocument(5, "one two three");
+            WriteDocument(6, "four five");
+            WriteDocument(7, "a note");
+            WriteDocument(8, "six");
+            return file;
+        }
+
+        protected static void WriteDocument(int id, string text)
+        {
+            File.WriteAllText(Book.GetInstance().DocumentsFolder + "\\" + id + ".rtf", "{\\rtf1\\ansi " + text + "\\par}");
         }
     }
 }
