@@ -22,8 +22,10 @@ namespace AtomicBiz
 				FullFileName = String.Format("{0}\\{1}", folder, FileName);
 				
                 // File.Create truncates any existing lock file and keeps it open with no sharing,
-                // so another process cannot open it while this stream lives.
+                // so another process cannot open it while this stream lives. Where sharing is only
+                // kept within one process, the region lock keeps the other processes out.
                 LockStream = File.Create(FullFileName);
+                LockStream.Lock(0, 1);
 
                 return true;
             }
@@ -67,12 +69,15 @@ namespace AtomicBiz
                     {
                         var fileInfo = new FileInfo(fName);
                         
-                        // FileShare.None fails with an IOException while another instance still
-                        // holds its stream, which is the signal that the project is in use.
-                        stream = fileInfo.Open(FileMode.Open, FileAccess.Read, FileShare.None);
+                        // FileShare.None, or the region lock, fails with an IOException while another
+                        // instance still holds its stream, which is the signal that the project is in use.
+                        stream = fileInfo.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                        stream.Lock(0, 1);
                     }
                     catch (IOException)
                     {
+                        stream?.Close();
+                        stream = null;
                         return true;
                     }
                     finally

@@ -148,6 +148,7 @@ namespace Scribbler.Tests
             Db.Execute("INSERT INTO items (id, parent_id, item_type, item_section, caption) VALUES (10, 1, @p0, 0, 'Scene'), (11, 3, @p1, 2, 'File'), (12, 1, @p2, 0, 'Chapter')",
                 (int)ItemType.Scene, (int)ItemType.File, (int)ItemType.Chapter);
             Db.Execute("UPDATE items SET file_extension = '.pdf' WHERE id = 11");
+            Assert.NotEqual(0, new FileInfo(book.DbFile).Length);
             var scene = Get.ItemDetails(10);
             var file = Get.ItemDetails(11);
             Assert.Equal(book.DocumentsFolder + "\\10.rtf", book.GetFileName(scene));

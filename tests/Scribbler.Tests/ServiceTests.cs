@@ -145,6 +145,7 @@ namespace Scribbler.Tests
         public void ExportWritesTheScenesInOrderInEachFormat()
         {
             var model = Load();
+            WriteDocument(6, "\\u8220?four\\u8221? \\{five\\}");
             var scenes = new[] { 6, 5 }.Select(id => model.ContentTree.Single(i => i.ID == id)).ToList();
             string folder = NewFolder();
             foreach (var extension in new[] { ".txt", ".rtf", ".doc", ".docx", ".odt" })
@@ -152,19 +153,19 @@ namespace Scribbler.Tests
                 _service.SingleDocumentExport(Path.Combine(folder, "book" + extension), scenes);
             }
 
-            Assert.Equal(new[] { "four five", "one two three" }, File.ReadAllLines(Path.Combine(folder, "book.txt")));
-            Assert.Equal("four five\none two three\n", BookService.DocumentText(Path.Combine(folder, "book.rtf")));
-            Assert.Equal("four five\none two three\n", BookService.DocumentText(Path.Combine(folder, "book.doc")));
+            Assert.Equal(new[] { "“four” {five}", "one two three" }, File.ReadAllLines(Path.Combine(folder, "book.txt")));
+            Assert.Equal("“four” {five}\none two three", BookService.DocumentText(Path.Combine(folder, "book.rtf")));
+            Assert.Equal("“four” {five}\none two three", BookService.DocumentText(Path.Combine(folder, "book.doc")));
             using (var docx = WordprocessingDocument.Open(Path.Combine(folder, "book.docx"), false))
             {
-                Assert.Equal(new[] { "four five", "one two three" }, docx.MainDocumentPart.Document.Body.ChildElements.Select(p => p.InnerText));
+                Assert.Equal(new[] { "“four” {five}", "one two three" }, docx.MainDocumentPart.Document.Body.ChildElements.Select(p => p.InnerText));
             }
 
             using (var odt = ZipFile.OpenRead(Path.Combine(folder, "book.odt")))
             {
                 Assert.Equal("mimetype", odt.Entries[0].FullName);
                 string content = new StreamReader(odt.GetEntry("content.xml").Open()).ReadToEnd();
-                Assert.True(content.IndexOf("four five") < content.IndexOf("one two three"));
+                Assert.True(content.IndexOf("“four” {five}") < content.IndexOf("one two three"));
             }
         }
 

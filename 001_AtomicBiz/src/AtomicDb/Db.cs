@@ -48,7 +48,9 @@ INSERT INTO items (parent_id, item_type, item_section, caption, tree_open) VALUE
         private static SqliteConnection Open()
         {
             var book = Book.GetInstance();
-            var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = book.DbFile, Pooling = false }.ToString());
+            // SQLite opens the file itself, so the path gets this system's separators.
+            string file = book.DbFile.Replace('\\', Path.DirectorySeparatorChar);
+            var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file, Pooling = false }.ToString());
             connection.Open();
             lock (_ready)
             {

@@ -167,13 +167,12 @@ namespace AtomicService
         }
 
         /// <summary>
-        /// Writes the scenes, in the given order, to one file whose format follows its extension:
-        /// .docx, .odt, .txt, else RTF (.rtf, and .doc, which is written as RTF).
+        /// Writes the scenes' text, in the given order, a paragraph a line, to one file whose format
+        /// follows its extension: .docx, .odt, .txt, else RTF (.rtf, and .doc, which is written as RTF).
         /// </summary>
         public void SingleDocumentExport(string file, List<TreeItemViewModel> scenes)
         {
-            var files = SceneFiles(scenes);
-            var lines = files.SelectMany(f => DocumentText(f).TrimEnd('\n').Split('\n')).ToList();
+            var lines = SceneFiles(scenes).SelectMany(f => DocumentText(f).TrimEnd('\n').Split('\n')).ToList();
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
                 case ".txt":
@@ -190,24 +189,17 @@ namespace AtomicService
                     WriteOdt(file, lines);
                     break;
                 default:
-                    using (var box = new RichTextBox())
-                    {
-                        foreach (var scene in files.Where(File.Exists))
-                        {
-                            // Inserting RTF drops its last paragraph mark, so scenes are kept apart here.
-                            if (box.TextLength > 0)
-                            {
-                                box.AppendText("\n");
-                            }
-
-                            box.Select(box.TextLength, 0);
-                            box.SelectedRtf = File.ReadAllText(scene);
-                        }
-
-                        box.SaveFile(file, RichTextBoxStreamType.RichText);
-                    }
+                    File.WriteAllText(file, "{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Calibri;}}\\f0\\fs22 " + string.Join("\\par\n", lines.Select(RtfEscaped)) + "}");
                     break;
             }
+        }
+
+        /// <summary>
+        /// A line as RTF text: its braces and backslashes escaped, characters beyond ASCII as \\uN?.
+        /// </summary>
+        private static string RtfEscaped(string line)
+        {
+            return string.Concat(line.Select(c => c > 127 ? "\\u" + (short)c + "?" : c == '\\' || c == '{' || c == '}' ? "\\" + c : c.ToString()));
         }
 
         /// <summary>

@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using AtomicBiz;
 using AtomicBiz.View_Models;
 using AtomicService.Interface;
-using Core.Common;
+using AtomicConst;
+using AtomicConst.CustomExtensions;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -370,15 +371,15 @@ namespace Scribbler.Forms
 		{
 			if (statsTypeCombo.SelectedIndex == 1)
 			{
-				DailyStatsViewModel.Type = StatsType.FragmentsOnly;
+				DailyStatsViewModel.Type = StatsType.Fragments;
 			}
 			else if (statsTypeCombo.SelectedIndex == 2)
 			{
-				DailyStatsViewModel.Type = StatsType.ContentPlusFragments;
+				DailyStatsViewModel.Type = StatsType.All;
 			}
 			else
 			{
-				DailyStatsViewModel.Type = StatsType.ContentOnly;
+				DailyStatsViewModel.Type = StatsType.Document;
 			}
 			RefreshStatsGrid();
 			gridView1.UpdateTotalSummary();
@@ -549,7 +550,7 @@ namespace Scribbler.Forms
 			{
 				// The pending flag is cleared in every outcome, including failure, so the check
 				// does not repeat on its own.
-				Settings.CheckForUpdatesNow = false;
+				SettingsDlg.CheckForUpdatesNow = false;
 				Cursor.Current = Cursors.Default;
 			}
 			return retVal;
@@ -596,7 +597,7 @@ namespace Scribbler.Forms
 		{
 			// Charts always open with content-only stats, and this setting changes the shared
 			// static type that the stats grid also uses.
-			DailyStatsViewModel.Type = StatsType.ContentOnly;
+			DailyStatsViewModel.Type = StatsType.Document;
 			ChartViewModel model = _bookService.GetCurrentChart();
 			ChartsResponse response = new ChartsResponse();
 

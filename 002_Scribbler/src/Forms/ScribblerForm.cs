@@ -1,8 +1,7 @@
-using AtomicAPI.Services.DownloadHelpers;
 using AtomicBiz;
 using AtomicBiz.View_Models;
 using AtomicService.Interface;
-using Core.Common;
+using AtomicConst;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
@@ -12,9 +11,7 @@ using DevExpress.XtraTab;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Scribbler.Code;
-using Scribbler.Code.Common;
 using Scribbler.Code.Notes;
-using Scribbler.Code.XtraRichEdit.Commands;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,11 +20,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Windows.Forms;
-using AtomicBiz.Jobs;
-using Core.Common.Utils;
-using DevExpress.XtraBars.Controls;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraTreeList.Nodes.Operations;
 using Scribbler.Code.Interfaces;
 using System.Collections.Generic;
 using System.IO;
@@ -693,7 +686,7 @@ namespace Scribbler.Forms
                     }
                 }
 
-                if (settingsDlg.CheckForUpdatesNow)
+                if (SettingsDlg.CheckForUpdatesNow)
                 {
                     DoCheckForUpdates(false);
                 }

@@ -1,0 +1,112 @@
+// Stands in for DevExpress's tab control over the Windows Forms TabControl.
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraTab.ViewInfo;
+
+namespace DevExpress.XtraTab
+{
+    public class XtraTabControl : TabControl
+    {
+        public new XtraTabPageCollection TabPages => new XtraTabPageCollection(this);
+
+        public XtraTabPage SelectedTabPage
+        {
+            get => SelectedTab as XtraTabPage;
+            set => SelectedTab = value;
+        }
+
+        /// <summary>
+        /// The page whose tab is under the point, in client coordinates.
+        /// </summary>
+        public XtraTabHitInfo CalcHitInfo(Point point)
+        {
+            var pages = base.TabPages;
+            for (int i = 0; i < pages.Count; i++)
+            {
+                if (GetTabRect(i).Contains(point))
+                {
+                    return new XtraTabHitInfo { Page = pages[i] as XtraTabPage };
+                }
+            }
+
+            return new XtraTabHitInfo();
+        }
+    }
+
+    public class XtraTabPageCollection : IEnumerable<XtraTabPage>
+    {
+        private readonly XtraTabControl _owner;
+
+        public XtraTabPageCollection(XtraTabControl owner)
+        {
+            _owner = owner;
+        }
+
+        private TabControl.TabPageCollection Pages => ((TabControl)_owner).TabPages;
+
+        public int Count => Pages.Count;
+
+        public int IndexOf(XtraTabPage page) => Pages.IndexOf(page);
+
+        public void Add(XtraTabPage page) => Pages.Add(page);
+
+        public void Insert(int index, XtraTabPage page) => Pages.Insert(index, page);
+
+        public void Remove(XtraTabPage page) => Pages.Remove(page);
+
+        /// <summary>
+        /// Puts the page at index, an index counted before the page leaves its place; it stays selected.
+        /// </summary>
+        public void Move(int index, XtraTabPage page)
+        {
+            if (index > IndexOf(page))
+            {
+                index--;
+            }
+
+            Pages.Remove(page);
+            Pages.Insert(index, page);
+            _owner.SelectedTab = page;
+        }
+
+        public IEnumerator<XtraTabPage> GetEnumerator() => Pages.OfType<XtraTabPage>().GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>
+    /// A hidden page leaves its control's tabs; shown again, it comes back as the first tab.
+    /// </summary>
+    public class XtraTabPage : TabPage
+    {
+        private XtraTabControl _owner;
+
+        public bool PageVisible
+        {
+            get => Parent != null;
+            set
+            {
+                _owner = Parent as XtraTabControl ?? _owner;
+                if (value && Parent == null)
+                {
+                    _owner.TabPages.Insert(0, this);
+                }
+                else if (!value)
+                {
+                    _owner?.TabPages.Remove(this);
+                }
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraTab.ViewInfo
+{
+    public class XtraTabHitInfo
+    {
+        public XtraTabPage Page { get; set; }
+    }
+}
