@@ -78,7 +78,8 @@ namespace DevExpress.XtraTab
     }
 
     /// <summary>
-    /// A hidden page leaves its control's tabs; shown again, it comes back as the first tab.
+    /// A hidden page leaves its control's tabs; shown again, it comes back as the first tab, and
+    /// the selected tab stays selected.
     /// </summary>
     public class XtraTabPage : TabPage
     {
@@ -92,7 +93,9 @@ namespace DevExpress.XtraTab
                 _owner = Parent as XtraTabControl ?? _owner;
                 if (value && Parent == null)
                 {
+                    var selected = _owner.SelectedTab;
                     _owner.TabPages.Insert(0, this);
+                    _owner.SelectedTab = selected ?? this;
                 }
                 else if (!value)
                 {

@@ -110,7 +110,7 @@ namespace DevExpress.XtraTreeList
             var expanded = new HashSet<object>(GetNodeList().Where(n => n.IsExpanded).Select(n => n.Tag));
             var focused = FocusedNode?.Tag;
             var records = (_dataSource as IList)?.Cast<object>().ToList() ?? new List<object>();
-            var nodes = records.Select(r => new TreeListNode { Tag = r, Text = Convert.ToString(Value(r, CaptionFieldName)) }).ToList();
+            var nodes = records.Select(r => new TreeListNode { Tag = r, Text = Convert.ToString(Value(r, CaptionFieldName)), TreeList = this }).ToList();
             var byKey = new Dictionary<object, TreeListNode>();
             foreach (var node in nodes.Where(n => Value(n.Tag, KeyFieldName) != null))
             {
@@ -192,7 +192,10 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public TreeListNode ParentNode => Parent as TreeListNode;
 
-        public TreeList TreeList => TreeView as TreeList;
+        /// <summary>
+        /// The tree that made the node, also once the node has left it.
+        /// </summary>
+        public TreeList TreeList { get; internal set; }
 
         public bool HasChildren => base.Nodes.Count > 0;
     }
