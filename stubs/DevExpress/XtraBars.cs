@@ -146,7 +146,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControl()
         {
             Dock = DockStyle.Top;
-            Height = 80;
+            Height = 60;
         }
 
         public RibbonPage SelectedPage
