@@ -299,7 +299,7 @@ namespace Scribbler.Tests
         public void SettingsApplyTheStartPageThemeTypingAndStatusBar()
         {
             Open();
-            Answer(dialog =>
+            Action<Form> toggle = dialog =>
             {
                 foreach (var box in All(dialog).OfType<CheckBox>().Where(b => new[] { "Show the start page", "Dark theme", "Smart quotes", "Scene word count in the status bar" }.Contains(b.Text)))
                 {
@@ -307,7 +307,8 @@ namespace Scribbler.Tests
                 }
 
                 Press("OK")(dialog);
-            });
+            };
+            Answer(toggle);
             Click("settingsClick");
             Assert.False(Field<DevExpress.XtraTab.XtraTabPage>("xtraTabStartPage").PageVisible);
             Assert.False(Field<Control>("ribbonPageGroup16").Visible);
@@ -321,15 +322,7 @@ namespace Scribbler.Tests
             Reopen();
             Assert.Equal(System.Drawing.Color.FromArgb(38, 38, 38), Field<Control>("pictureEdit1").BackColor);
             Assert.False(Field<DevExpress.XtraTab.XtraTabPage>("xtraTabStartPage").PageVisible);
-            Answer(dialog =>
-            {
-                foreach (var box in All(dialog).OfType<CheckBox>().Where(b => new[] { "Show the start page", "Dark theme", "Smart quotes", "Scene word count in the status bar" }.Contains(b.Text)))
-                {
-                    box.Checked = !box.Checked;
-                }
-
-                Press("OK")(dialog);
-            });
+            Answer(toggle);
             Click("settingsClick");
             Assert.True(Field<DevExpress.XtraTab.XtraTabPage>("xtraTabStartPage").PageVisible);
             Assert.Equal(System.Drawing.Color.White, Field<Control>("pictureEdit1").BackColor);
