@@ -47,8 +47,6 @@ namespace DevExpress.XtraTab
 
         private TabControl.TabPageCollection Pages => ((TabControl)_owner).TabPages;
 
-        public int Count => Pages.Count;
-
         public int IndexOf(XtraTabPage page) => Pages.IndexOf(page);
 
         public void Add(XtraTabPage page) => Pages.Add(page);
