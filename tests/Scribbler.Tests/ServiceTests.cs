@@ -52,6 +52,7 @@ namespace Scribbler.Tests
         public void Dispose()
         {
             _process.Kill();
+            _process.WaitForExit();
         }
     }
 
