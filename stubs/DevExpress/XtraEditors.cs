@@ -83,8 +83,8 @@ namespace DevExpress.Utils
 namespace DevExpress.XtraRichEdit
 {
     /// <summary>
-    /// A rich text box whose zoom scales the font sizes of the text shown (the box's own zoom is
-    /// not drawn here), while RtfText is the document at its own sizes.
+    /// A rich text box whose zoom scales the font sizes of the text shown and the font that new text
+    /// takes (the box's own zoom is not drawn here), while RtfText is the document at its own sizes.
     /// </summary>
     public class RichEditControl : RichTextBox
     {
@@ -99,7 +99,9 @@ namespace DevExpress.XtraRichEdit
                 {
                     bool modified = Modified;
                     int start = SelectionStart;
-                    Rtf = Scaled(Document, value / _zoomFactor);
+                    string document = Document;
+                    Font = new Font(Font.FontFamily, Font.Size * value / _zoomFactor, Font.Style);
+                    Rtf = Scaled(document, value / _zoomFactor);
                     _zoomFactor = value;
                     Select(start, 0);
                     Modified = modified;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AtomicBiz;
 using AtomicBiz.Recent_Books;
@@ -192,6 +193,9 @@ namespace Scribbler.Tests
             OpenItems(5, 6, 7);
             Click("ZoomInClick");
             Assert.All(Pages.All.Concat(Notes.All), p => Assert.Equal(1.1f, p.RichEdit.ZoomFactor));
+            Type(Pages.Find(5).RichEdit, "\nfour");
+            Click("saveDocsEvent");
+            Assert.Single(Regex.Matches(File.ReadAllText(Pages.Find(5).FileName), @"\\fs\d+").Cast<Match>().Select(m => m.Value).Distinct());
             Click("ZoomOutClick");
             Click("ZoomOutClick");
             Assert.All(Pages.All.Concat(Notes.All), p => Assert.Equal(0.9f, p.RichEdit.ZoomFactor));
