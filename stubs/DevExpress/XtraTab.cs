@@ -53,10 +53,19 @@ namespace DevExpress.XtraTab
 
         public void Insert(int index, XtraTabPage page) => Pages.Insert(index, page);
 
-        public void Remove(XtraTabPage page) => Pages.Remove(page);
+        /// <summary>
+        /// Mono keeps the index when the selected page leaves and leaves hidden the page that takes
+        /// its place; that page is shown.
+        /// </summary>
+        public void Remove(XtraTabPage page)
+        {
+            Pages.Remove(page);
+            _owner.SelectedTab?.Show();
+        }
 
         /// <summary>
-        /// Puts the page at index, an index counted before the page leaves its place; it stays selected.
+        /// Puts the page at index, an index counted before the page leaves its place; it stays selected
+        /// and shown. It never leaves the tabs: Mono would then show the page that took its index.
         /// </summary>
         public void Move(int index, XtraTabPage page)
         {
@@ -65,8 +74,7 @@ namespace DevExpress.XtraTab
                 index--;
             }
 
-            Pages.Remove(page);
-            Pages.Insert(index, page);
+            _owner.Controls.SetChildIndex(page, index);
             _owner.SelectedTab = page;
         }
 

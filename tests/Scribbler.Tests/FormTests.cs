@@ -103,6 +103,7 @@ namespace Scribbler.Tests
         {
             Open();
             OpenItems(5, 7, 8);
+            Field<DevExpress.XtraTab.XtraTabControl>("xtraTabControlWordProcessor").SelectedTabPage = Pages.Find(5).TabPage;
             Field<TextBox>("searchBox").Text = "o";
             Call("FindInProject", "o");
             var tree = Field<TreeList>("treeListManuscript");
@@ -111,6 +112,7 @@ namespace Scribbler.Tests
             Click("DeleteItemClick");
             Assert.Equal(new[] { 1 }, tree.GetNodeList().Select(n => ((TreeItemViewModel)tree.GetDataRecordByNode(n)).ID));
             Assert.Equal(new[] { 8 }, Pages.All.Select(p => p.PageItemDetails.ID));
+            Assert.True(Pages.ActivePage.TabPage.Visible);
             Assert.Equal(0, Notes.NotesCount);
             Assert.Equal(new[] { 8 }, Field<ScribblerViewModel>("_viewModel").RecentTree.Select(i => i.ID));
             Assert.Empty(Field<System.Collections.Generic.List<SearchItemViewModel>>("_documentSearchResults"));
@@ -162,6 +164,7 @@ namespace Scribbler.Tests
             Call("TabControlDragOver", tabs, new DragEventArgs(null, 0, Centre(1).X, Centre(1).Y, DragDropEffects.Move, DragDropEffects.None));
             Call("TabControlDragOver", tabs, new DragEventArgs(null, 0, Centre(0).X, Centre(0).Y, DragDropEffects.Move, DragDropEffects.None));
             Assert.Equal(new[] { 8, 5, 6 }, tabs.TabPages.Select(t => Pages.GetPage(t)).Where(p => p != null).Select(p => p.PageItemDetails.ID));
+            Assert.Equal(new[] { Pages.Find(8).TabPage }, tabs.TabPages.Where(t => t.Visible));
         }
 
         [Fact]
