@@ -399,7 +399,11 @@ namespace Scribbler.Tests
             Assert.Contains(chart.UniqueId, new System.Net.WebClient().DownloadString("http://127.0.0.1:5081/api/charts/" + chart.UniqueId));
 
             string listed = null;
-            Answer(Read(t => listed = t, "Close"));
+            Answer(dialog =>
+            {
+                Press("Open")(dialog);
+                Read(t => listed = t, "Close")(dialog);
+            });
             Click("ConfigureCharts");
             Assert.Contains(chart.Caption, listed);
         }

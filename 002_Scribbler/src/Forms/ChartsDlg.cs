@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -24,17 +25,24 @@ namespace Scribbler.Forms
             var close = new Button { Text = "Close", DialogResult = DialogResult.Cancel, Location = new Point(216, 228) };
             open.Click += (s, e) =>
             {
-                if (list.SelectedItem is ChartViewModel chart)
+                try
                 {
-                    var response = bookService.OpenChart(chart);
-                    if (response.Status == 200)
+                    if (list.SelectedItem is ChartViewModel chart)
                     {
-                        GeneralHelper.OpenUrl($"{"https://www.writing-app.example/Charts/?chart="}{chart.UniqueId}", false, 0);
+                        var response = bookService.OpenChart(chart);
+                        if (response.Status == 200)
+                        {
+                            GeneralHelper.OpenUrl($"{"https://www.writing-app.example/Charts/?chart="}{chart.UniqueId}", false, 0);
+                        }
+                        else
+                        {
+                            XtraMessageBox.Show(string.Format("Unable to open chart: {0}", response.Message), "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
                     }
-                    else
-                    {
-                        XtraMessageBox.Show(string.Format("Unable to open chart: {0}", response.Message), "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogException(ex, true);
                 }
             };
             Controls.AddRange(new Control[] { list, open, close });
