@@ -319,6 +319,7 @@ namespace Scribbler.Tests
             Click("settingsClick");
             Assert.False(Field<DevExpress.XtraTab.XtraTabPage>("xtraTabStartPage").PageVisible);
             Assert.False(Field<Control>("ribbonPageGroup16").Visible);
+            Assert.True(Field<BarButtonItem>("mailingListBtn").Visible);
             Assert.Equal("Office 2016 Black", DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName);
             Assert.Equal(System.Drawing.Color.FromArgb(38, 38, 38), Field<Control>("pictureEdit1").BackColor);
             Assert.False(Code.WordProcessorHelper.SmartQuotes);

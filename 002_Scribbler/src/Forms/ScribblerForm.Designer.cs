@@ -104,10 +104,9 @@ namespace Scribbler.Forms
             this.ribbonPageView.Text = "View";
             this.ribbonPageView.Groups.AddRange(new System.Windows.Forms.Control[] { this.ribbonPageGroupLeft, this.ribbonPageGroupRight });
             this.ribbonPageSmartEdit.Text = "Smart Edit";
-            this.ribbonPageGroupBook.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.deleteItemBtn, this.backupBtn, this.singleDocumentBtn, this.settingsBtn });
+            this.ribbonPageGroupBook.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.deleteItemBtn, this.backupBtn, this.singleDocumentBtn, this.settingsBtn, this.mailingListBtn });
             this.ribbonPageGroupEdit.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.pastePlainTextBtn, this.liveSpellingBtn, this.zoomInBtn, this.zoomOutBtn });
             this.ribbonPageGroupCount.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.barButtonItem4, this.barButtonItem6, this.fragmentsWordCountBtn });
-            this.ribbonPageGroup16.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mailingListBtn });
             this.ribbonPageGroupLeft.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.documentBtn, this.SearchAllBtn, this.fragmentsBtn });
             this.ribbonPageGroupRight.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.ResearchBtn, this.notesBtn, this.barStatsBtn, this.smartEditBtn });
             this.deleteItemBtn.Caption = "Delete";
