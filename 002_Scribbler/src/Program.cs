@@ -62,7 +62,13 @@ namespace Scribbler
             }
 
             LockFile.OpenLockFile(folder);
-            book.OpenBook(bookFile);
+            if (!book.OpenBook(bookFile))
+            {
+                LockFile.DeleteLockFile();
+                XtraMessageBox.Show("Unable to open the book.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
+            }
+
             return new ScribblerForm(new BookService(), settingsService);
         }
     }

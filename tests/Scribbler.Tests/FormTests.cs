@@ -38,6 +38,12 @@ namespace Scribbler.Tests
             Assert.True(refused);
             Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(file), LockFile.FileName)));
             Assert.False(LockFile.IsProjectLocked(Path.GetDirectoryName(file)));
+
+            string empty = NewFolder(), message = null;
+            Answer(Read(t => message = t));
+            Assert.Null(Program.OpenBook(new[] { empty + "\\atomic.scribbler" }));
+            Assert.Equal("Error|OK", message);
+            Assert.False(File.Exists(Path.Combine(empty, LockFile.FileName)));
         }
 
         [Fact]
