@@ -111,6 +111,7 @@ namespace AtomicBiz
         readonly string _ParamDefaultFontSizeNotes = "DefaultFontSizeNotes";
         readonly string _ParamSmartQuotes = "SmartQuotes";
         readonly string _ParamEmDashes = "EmDashes";
+        readonly string _ParamEllipses = "Ellipses";
         readonly string _ParamAutoBackup = "AutoBackup";
         readonly string _ParamAutoBackupLocation = "AutoBackupLocation";
         readonly string _ParamSingleClickOpen = "SingleClickOpen";
@@ -283,8 +284,6 @@ namespace AtomicBiz
 
                     if (s.GetSettingsValue(0) == _ParamSmartQuotes)
                     {
-                        // Ellipses has no key here or in WriteSettingsFile, so it always keeps its
-                        // constructor value.
                         SmartQuotes = (s.GetSettingsValue(1) == "True");
                         continue;
                     }
@@ -292,6 +291,12 @@ namespace AtomicBiz
                     if (s.GetSettingsValue(0) == _ParamEmDashes)
                     {
                         EmDashes = (s.GetSettingsValue(1) == "True");
+                        continue;
+                    }
+
+                    if (s.GetSettingsValue(0) == _ParamEllipses)
+                    {
+                        Ellipses = (s.GetSettingsValue(1) == "True");
                         continue;
                     }
 
@@ -352,9 +357,7 @@ namespace AtomicBiz
 
                     if (s.GetSettingsValue(0) == _ParamDefaultFontSize)
                     {
-                        // The font size is parsed as a whole number, so a saved value such as 10.5
-                        // falls back to 11.
-                        DefaultFontSize = AtomicConst.StringsHelper.StrToIntDef(s.GetSettingsValue(1), 11);
+                        DefaultFontSize = s.GetSettingsValue(1).ToFloatDefault(11);
                         continue;
                     }
 
@@ -366,9 +369,7 @@ namespace AtomicBiz
 
                     if (s.GetSettingsValue(0) == _ParamDefaultFontSizeNotes)
                     {
-                        // The fallback is 11 although the constructor default for notes is 10, so
-                        // a bad value here gives 11.
-                        DefaultFontSizeNotes = AtomicConst.StringsHelper.StrToIntDef(s.GetSettingsValue(1), 11);
+                        DefaultFontSizeNotes = s.GetSettingsValue(1).ToFloatDefault(10);
                         continue;
                     }
                     //<==End
@@ -511,7 +512,7 @@ namespace AtomicBiz
         }
 
         /// <summary>
-        /// Writes every key the reader knows except Ellipses; key order does not matter to the
+        /// Writes every key the reader knows; key order does not matter to the
         /// reader since each line is matched by name.
         /// </summary>
         public void WriteSettingsFile(string file)
@@ -536,6 +537,7 @@ namespace AtomicBiz
                 sl.Add(NewParam(_ParamScribblerMaximised, BoolValue(Maximised)));
                 sl.Add(NewParam(_ParamSmartQuotes, BoolValue(SmartQuotes)));
                 sl.Add(NewParam(_ParamEmDashes, BoolValue(EmDashes)));
+                sl.Add(NewParam(_ParamEllipses, BoolValue(Ellipses)));
                 sl.Add(NewParam(_ParamAutoBackup, BoolValue(AutoBackup)));
                 sl.Add(NewParam(_ParamSingleClickOpen, BoolValue(SingleClickOpen)));
                 sl.Add(NewParam(_ParamShowStartPage, BoolValue(ShowStartPage)));

@@ -127,6 +127,8 @@ namespace AtomicBiz
 
                 DocumentsFolder = string.Format("{0}\\{1}", BookFolder, "Documents");
                 Directory.CreateDirectory(DocumentsFolder);
+                FilesFolder = string.Format("{0}\\{1}", BookFolder, "Files");
+                Directory.CreateDirectory(FilesFolder);
                 DatabaseFolder = string.Format("{0}\\{1}", BookFolder, ".atomic");
                 Directory.CreateDirectory(DatabaseFolder);
                 DbBackupFolder = string.Format("{0}\\{1}", DatabaseFolder, "Backups");
@@ -146,8 +148,8 @@ namespace AtomicBiz
 
                 // The metadata gets the name as typed, while the folder uses the cleaned and
                 // truncated name.
-                var ascrib = new AtomicFile(oldBookName, BookFolder);
-                ascrib.Write();
+                AtomicFile = new AtomicFile(oldBookName, BookFolder);
+                AtomicFile.Write();
 
                 RecentBooksList.UpdateRecentBooksList(string.Format("{0}\\{1}", BookFolder, "atomic.scribbler")); 
 

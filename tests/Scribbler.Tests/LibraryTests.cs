@@ -47,13 +47,13 @@ namespace Scribbler.Tests
         public void BadValuesFallToTheirDefaults()
         {
             string appFile = Path.Combine(NewFolder(), "app.txt");
-            File.WriteAllLines(appFile, new[] { "DocumentZoomFactor=abc", "ScribblerSize=a,b,c,d", "ManagerSize=1,2", "DefaultFontSizeNotes=10.5", "Maximised=true", "ExportExtension=x", "Layout=print" });
+            File.WriteAllLines(appFile, new[] { "DocumentZoomFactor=abc", "ScribblerSize=a,b,c,d", "ManagerSize=1,2", "DefaultFontSizeNotes=abc", "Maximised=true", "ExportExtension=x", "Layout=print" });
             var app = new AppSettings();
             app.ReadSettingsFile(appFile);
             Assert.Equal(1f, app.DocumentZoomFactor);
             Assert.Equal(new Rectangle(0, 0, 1000, 600), app.Size);
             Assert.Equal(Rectangle.Empty, app.ManagerSize);
-            Assert.Equal(11, app.DefaultFontSizeNotes);
+            Assert.Equal(10, app.DefaultFontSizeNotes);
             Assert.False(app.Maximised);
             Assert.Equal(1, app.ExportExtension);
             Assert.False(app.PrintLayout);
@@ -95,6 +95,14 @@ namespace Scribbler.Tests
             // A second book of the same name gets the next free folder.
             Assert.True(book.CreateBook(folder, "my: book"));
             Assert.Equal(Path.Combine(folder, "my_ book (2)"), book.BookFolder);
+            Assert.Equal(book.BookFolder + "\\Files", book.FilesFolder);
+            Assert.True(Directory.Exists(book.FilesFolder));
+            // The descriptor written now is the new book's, not the one opened before.
+            Assert.True(book.UpdateAtomicFile(7, "second"));
+            Assert.True(atomicFile.Load(file));
+            Assert.Equal("my: book", atomicFile.Name);
+            Assert.True(atomicFile.Load(book.BookFolder + "\\atomic.scribbler"));
+            Assert.Equal("7", atomicFile.WordCount);
         }
 
         [Fact]
@@ -202,6 +210,7 @@ namespace Scribbler.Tests
             Assert.Equal(new[] { b, a }, items);
             Assert.Equal(1, a.CompareTo(null));
             Assert.Equal(a, new TreeItemViewModel { ID = 1, TreePosition = 9 });
+            Assert.Contains(new TreeItemViewModel { ID = 1, TreePosition = 9 }, new HashSet<TreeItemViewModel> { a });
             Assert.NotEqual(a, b);
 
             var root = new TreeItemViewModel { ID = 10, TreePosition = 0 };

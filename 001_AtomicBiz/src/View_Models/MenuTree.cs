@@ -108,7 +108,7 @@ namespace AtomicBiz.View_Models
 
         public override int GetHashCode()
         {
-            return TreePosition;
+            return ID;
         }
 
         /// <summary>
