@@ -143,8 +143,8 @@ namespace Scribbler.Forms
                                 // If the deleted node is the last of several siblings, focus its
                                 // previous sibling. For example, with 3 children and
                                 // selectionIndex 2, focus moves to index 1. If it is the only
-                                // child, focus the parent. Otherwise focus the sibling that
-                                // currently holds the same index.
+                                // child, focus the parent. Otherwise focus the next sibling,
+                                // which takes the same index once the node is deleted.
                                 if (parentNode.Nodes.Count == selectionIndex + 1 && parentNode.Nodes.Count != 1)
                                 {
                                     Tree.FocusedNode = parentNode.Nodes[selectionIndex - 1];
@@ -156,7 +156,7 @@ namespace Scribbler.Forms
                                 }
                                 else
                                 {
-                                    Tree.FocusedNode = parentNode.Nodes[selectionIndex];
+                                    Tree.FocusedNode = parentNode.Nodes[selectionIndex + 1];
                                 }
                             }
                             Tree.EndUpdate();
