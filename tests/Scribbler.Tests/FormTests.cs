@@ -218,8 +218,8 @@ namespace Scribbler.Tests
             OpenItems(5);
             string page = null, manuscript = null, fragments = null;
             Answer(Read(t => page = t), Read(t => manuscript = t), Read(t => fragments = t));
-            Click("barButtonItem4_ItemClick");
-            Click("barButtonItem6_ItemClick");
+            Click("pageWordCountClick");
+            Click("manuscriptWordCountClick");
             Click("fragmentsWordCountClick");
             Assert.Contains("Words: 3", page);
             Assert.Contains("Words: 5", manuscript);
@@ -324,7 +324,7 @@ namespace Scribbler.Tests
             Answer(toggle);
             Click("settingsClick");
             Assert.False(Field<DevExpress.XtraTab.XtraTabPage>("xtraTabStartPage").PageVisible);
-            Assert.False(Field<Control>("ribbonPageGroup16").Visible);
+            Assert.False(Field<Control>("ribbonPageGroupStartPage").Visible);
             Assert.True(Field<BarButtonItem>("mailingListBtn").Visible);
             Assert.Equal("Office 2016 Black", DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName);
             Assert.Equal(System.Drawing.Color.FromArgb(38, 38, 38), Field<Control>("pictureEdit1").BackColor);
@@ -357,7 +357,7 @@ namespace Scribbler.Tests
         }
     }
 
-    public class BookJobTests : FormTestBase, IClassFixture<ApiServer>
+    public class BookCommandTests : FormTestBase, IClassFixture<ApiServer>
     {
         [Fact]
         public void BackupAndExportGoWhereTheUserChose()

@@ -24,12 +24,12 @@ namespace AtomicBiz.Recent_Books
 
                     foreach (var book in books)
                     {
-                        var ascribFile = new AtomicFile();
+                        var atomicFile = new AtomicFile();
                         // Entries that fail to load are skipped but stay in the file.
                         // RewriteRecentBooksList prunes missing ones.
-                        if (ascribFile.Load(book))
+                        if (atomicFile.Load(book))
                         {
-                            recentBooks.Add(ascribFile);  
+                            recentBooks.Add(atomicFile);  
                         }
                     }
 

@@ -105,7 +105,7 @@ namespace Scribbler.Forms
 
             panelControlLeft.Width = projectSettings.LeftSectionWidth > 0 ? projectSettings.LeftSectionWidth : panelControlLeft.Width;
             panelControlRight.Width = projectSettings.RightSectionWidth > 0 ? projectSettings.RightSectionWidth : panelControlRight.Width;
-            xtraTabControlLeft.SelectedTabPage = projectSettings.OpenLeftSection == ItemSection.Fragment ? xtraTabPage5 : xtraTabPage1;
+            xtraTabControlLeft.SelectedTabPage = projectSettings.OpenLeftSection == ItemSection.Fragment ? xtraTabPageFragments : xtraTabPageManuscript;
             xtraTabControlRight.SelectedTabPage = projectSettings.OpenNotes.Any() ? xtraTabPageNotes : xtraTabPageResearchRight;
             panelControlLeft.Visible = splitterControl1.Visible = projectSettings.LeftSectionOpen;
             panelControlRight.Visible = splitterControl2.Visible = projectSettings.RightSectionOpen;
@@ -150,7 +150,7 @@ namespace Scribbler.Forms
                 projectSettings.ActiveItemId = _wpPages.ActivePage?.PageItemDetails.ID ?? 0;
                 projectSettings.LeftSectionOpen = panelControlLeft.Visible;
                 projectSettings.RightSectionOpen = panelControlRight.Visible;
-                projectSettings.OpenLeftSection = xtraTabControlLeft.SelectedTabPage == xtraTabPage5 ? ItemSection.Fragment : ItemSection.Manuscript;
+                projectSettings.OpenLeftSection = xtraTabControlLeft.SelectedTabPage == xtraTabPageFragments ? ItemSection.Fragment : ItemSection.Manuscript;
                 projectSettings.LeftSectionWidth = panelControlLeft.Width;
                 projectSettings.RightSectionWidth = panelControlRight.Width;
                 projectSettings.SpellingAsYouType = spellChecker1.SpellCheckMode == SpellCheckMode.AsYouType;
@@ -256,7 +256,7 @@ namespace Scribbler.Forms
                 return treeListResearch;
             }
 
-            return xtraTabControlLeft.SelectedTabPage == xtraTabPage5 ? treeListFragments : treeListManuscript;
+            return xtraTabControlLeft.SelectedTabPage == xtraTabPageFragments ? treeListFragments : treeListManuscript;
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace Scribbler.Forms
         private void DoEnable()
         {
             var tree = GetActiveLeftTree();
-            barButtonItem4.Enabled = _wpPages.ActivePage != null;
+            pageWordCountBtn.Enabled = _wpPages.ActivePage != null;
             pastePlainTextBtn.Enabled = _wpPages.ActivePage != null || _activeItem?.ItemType == ItemType.Note;
             deleteItemBtn.Enabled = tree.FocusedNode != null && tree.FocusedNode.Level > 0;
         }
@@ -343,8 +343,8 @@ namespace Scribbler.Forms
 
         private void SetStateOfLeftSectionButtons()
         {
-            documentBtn.Down = Shows(panelControlLeft, xtraTabControlLeft, xtraTabPage1);
-            fragmentsBtn.Down = Shows(panelControlLeft, xtraTabControlLeft, xtraTabPage5);
+            documentBtn.Down = Shows(panelControlLeft, xtraTabControlLeft, xtraTabPageManuscript);
+            fragmentsBtn.Down = Shows(panelControlLeft, xtraTabControlLeft, xtraTabPageFragments);
             SearchAllBtn.Down = Shows(panelControlLeft, xtraTabControlLeft, xtraTabPageSearch);
         }
 

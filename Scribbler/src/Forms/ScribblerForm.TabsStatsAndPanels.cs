@@ -112,8 +112,8 @@ namespace Scribbler.Forms
 		{
 			try
 			{
-				bool gooddy = PerformSave();
-				if (gooddy)
+				bool good = PerformSave();
+				if (good)
 				{
 					List<XtraTabPage> tempPages = xtraTabControlWordProcessor.TabPages.Where(p => p != xtraTabStartPage).ToList();
 					bool selectedPagePassed = false;
@@ -180,8 +180,8 @@ namespace Scribbler.Forms
 								// Only move when the point 20 pixels further left lands on a
 								// different tab; without this check the tab that was just swapped
 								// would swap straight back while the cursor is still over it.
-								XtraTabHitInfo tabToRightHotInfo = tabControl.CalcHitInfo(tabControl.PointToClient(new Point(e.X - 20, e.Y)));
-								if (tabToRightHotInfo.Page != null && tabToRightHotInfo.Page != hitInfo.Page)
+								XtraTabHitInfo tabToLeftHitInfo = tabControl.CalcHitInfo(tabControl.PointToClient(new Point(e.X - 20, e.Y)));
+								if (tabToLeftHitInfo.Page != null && tabToLeftHitInfo.Page != hitInfo.Page)
 								{
 									tabControl.TabPages.Move(tabControl.TabPages.IndexOf(hitInfo.Page), _tabDragPage);
 								}
@@ -199,8 +199,8 @@ namespace Scribbler.Forms
 							{
 								// Same check as the left-moving case, 20 pixels to the right, so a
 								// tab the drag has just passed does not flip back and forth.
-								XtraTabHitInfo tabToRightHotInfo = tabControl.CalcHitInfo(tabControl.PointToClient(new Point(e.X + 20, e.Y)));
-								if (tabToRightHotInfo.Page != null && tabToRightHotInfo.Page != hitInfo.Page)
+								XtraTabHitInfo tabToRightHitInfo = tabControl.CalcHitInfo(tabControl.PointToClient(new Point(e.X + 20, e.Y)));
+								if (tabToRightHitInfo.Page != null && tabToRightHitInfo.Page != hitInfo.Page)
 								{
 									// The insert index is one past the hovered tab, because moving
 									// right places the dragged tab after the hovered one.
@@ -777,7 +777,7 @@ namespace Scribbler.Forms
 		{
 			if (documentBtn.Down)
 			{
-				xtraTabControlLeft.SelectedTabPage = xtraTabPage1;
+				xtraTabControlLeft.SelectedTabPage = xtraTabPageManuscript;
 				MakeLeftPanelVisible();
 				if (_firstOpenDocument == false)
 				{
@@ -821,7 +821,7 @@ namespace Scribbler.Forms
 			{
 				if (fragmentsBtn.Down)
 				{
-					xtraTabControlLeft.SelectedTabPage = xtraTabPage5;
+					xtraTabControlLeft.SelectedTabPage = xtraTabPageFragments;
 
 					MakeLeftPanelVisible();
 					if (_firstOpenFragments == false)

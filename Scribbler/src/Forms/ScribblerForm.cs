@@ -545,7 +545,7 @@ namespace Scribbler.Forms
         /// Shows word and character counts for the active page only. The character count is the raw
         /// text length, so spaces and line breaks are included.
         /// </summary>
-        private void barButtonItem4_ItemClick(object sender, ItemClickEventArgs e)
+        private void pageWordCountClick(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -570,7 +570,7 @@ namespace Scribbler.Forms
         /// The catch resets the cursor, because an exception thrown inside ShowTotalWordCounts
         /// would skip its own reset and leave the wait cursor showing.
         /// </summary>
-        private void barButtonItem6_ItemClick(object sender, ItemClickEventArgs e)
+        private void manuscriptWordCountClick(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -612,7 +612,7 @@ namespace Scribbler.Forms
         private void ToggleStartPage(AppSettings appSettings)
         {
             xtraTabStartPage.PageVisible = appSettings.ShowStartPage;
-            ribbonPageGroup16.Visible = appSettings.ShowStartPage;
+            ribbonPageGroupStartPage.Visible = appSettings.ShowStartPage;
         }
 
         /// <summary>
