@@ -99,9 +99,8 @@ namespace AtomicBiz
 
                         if (s.GetSettingsValue(0) == "ModifiedDate")
                         {
-                            string d = s.GetSettingsValue(1);
                             // Dates are stored as longs; an unparsable value becomes 0.
-                            ModifiedDate = d.StrToLongDef(0);
+                            ModifiedDate = s.GetSettingsValue(1).StrToLongDef(0);
                             // The converted result is discarded, so this call does not change any
                             // field.
                             DateHelper.ConvertLongDateToDateTime(ModifiedDate);
@@ -110,8 +109,7 @@ namespace AtomicBiz
 
                         if (s.GetSettingsValue(0) == "CreatedDate")
                         {
-                            string d = s.GetSettingsValue(1);
-                            CreatedDate = d.StrToLongDef(0);
+                            CreatedDate = s.GetSettingsValue(1).StrToLongDef(0);
                             DateHelper.ConvertLongDateToDateTime(CreatedDate);
                         }
                     }

@@ -51,7 +51,7 @@ namespace Scribbler
                     return null;
                 }
 
-                bookFile = book.BookFolder + "\\atomic.scribbler";
+                bookFile = book.AtomicFile.ScribblerFileName;
             }
 
             string folder = Path.GetDirectoryName(bookFile);

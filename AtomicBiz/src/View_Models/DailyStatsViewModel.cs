@@ -20,7 +20,7 @@ namespace AtomicBiz.View_Models
         /// </summary>
         public DailyStatsViewModel PreviousDay { get; set; }
 
-        public string DateString => string.Format("{0}", AtomicConst.DateHelper.ConvertToLocalString(Date, false));
+        public string DateString => AtomicConst.DateHelper.ConvertToLocalString(Date, false);
 
         public long WordCountInt
         {
@@ -64,7 +64,7 @@ namespace AtomicBiz.View_Models
         {
             get
             {
-                var count = (long) 0;
+                long count = 0;
 
                 if (Type == StatsType.Document)
                 {

@@ -32,7 +32,7 @@ namespace Scribbler.Forms
                         var response = bookService.OpenChart(chart);
                         if (response.Status == 200)
                         {
-                            GeneralHelper.OpenUrl($"{"https://www.writing-app.example/Charts/?chart="}{chart.UniqueId}", false, 0);
+                            GeneralHelper.OpenUrl($"https://www.writing-app.example/Charts/?chart={chart.UniqueId}", false, 0);
                         }
                         else
                         {

@@ -615,7 +615,7 @@ namespace Scribbler.Forms
 			// its message.
 			if (response.Status == 200)
 			{
-				GeneralHelper.OpenUrl($"{"https://www.writing-app.example/Charts/?chart="}{model.UniqueId}", false, 0);
+				GeneralHelper.OpenUrl($"https://www.writing-app.example/Charts/?chart={model.UniqueId}", false, 0);
 			}
 			else
 			{

@@ -22,8 +22,6 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Ribbon;
 using Scribbler.Code.Interfaces;
-using System.Collections.Generic;
-using System.IO;
 using System.Xml.Linq;
 
 namespace Scribbler.Forms
@@ -139,7 +137,6 @@ namespace Scribbler.Forms
 
                             if (parentNode.Nodes.Count > selectionIndex)
                             {
-                                var treeItem = (TreeItemViewModel)Tree.GetDataRecordByNode(parentNode);
                                 // If the deleted node is the last of several siblings, focus its
                                 // previous sibling. For example, with 3 children and
                                 // selectionIndex 2, focus moves to index 1. If it is the only
@@ -264,18 +261,16 @@ namespace Scribbler.Forms
 
         /// <summary>
         /// Renumbers TreePosition for every child of ParentNode to match its order in the tree,
-        /// from 0 upwards. The parent then re-sorts the model list to follow. UpdatedNode is only
-        /// read, for its record.
+        /// from 0 upwards. The parent then re-sorts the model list to follow. UpdatedNode is not
+        /// used.
         /// </summary>
         private void ResetNodePositions(TreeListNode ParentNode, TreeListNode UpdatedNode)
         {
-            TreeItemViewModel updatedItem = (TreeItemViewModel)UpdatedNode.TreeList.GetDataRecordByNode(UpdatedNode);
             TreeItemViewModel TargetItem = (TreeItemViewModel)ParentNode.TreeList.GetDataRecordByNode(ParentNode);
             foreach (TreeListNode Node in ParentNode.Nodes)
             {
                 var item = (TreeItemViewModel)Node.TreeList.GetDataRecordByNode(Node);
-                int position = ParentNode.Nodes.IndexOf(Node);
-                item.TreePosition = position;
+                item.TreePosition = ParentNode.Nodes.IndexOf(Node);
             }
 
             var modelList = GetModelForTree(ParentNode.TreeList);
@@ -319,7 +314,6 @@ namespace Scribbler.Forms
                 GetStateObjectForTree(sourceNode.TreeList).SaveState();
 
                 var sourceItem = (TreeItemViewModel)sourceNode.TreeList.GetDataRecordByNode(sourceNode);
-                var destItem = (TreeItemViewModel)targetNode.TreeList.GetDataRecordByNode(targetNode);
                 // A node can never be its own parent. This guards against writing an ID that
                 // points to itself.
                 if (sourceItem.ID != sourceItem.ParentId)
@@ -529,7 +523,6 @@ namespace Scribbler.Forms
             try
             {
                 _notePanels.RemoveNote(e.Panel);
-                var notes = _notePanels.NotesCount;
             }
             catch (Exception err)
             {
@@ -657,7 +650,7 @@ namespace Scribbler.Forms
                 {
                     if (appSettings.DarkTheme)
                     {
-                        DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle("Office 2016 Black");
+                        DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(DarkSkin);
                     }
                     else
                     {
