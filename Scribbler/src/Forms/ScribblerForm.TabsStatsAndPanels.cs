@@ -326,8 +326,8 @@ namespace Scribbler.Forms
 			pictureEdit2.Properties.Appearance.BackColor = DarkTheme ? backColor : Color.White;
 			pictureEdit3.Properties.Appearance.BackColor = DarkTheme ? backColor : Color.White;
 
-			labelControl4.ForeColor = foreColor;
-			labelControl6.ForeColor = foreColor;
+			singleDocumentLabel.ForeColor = foreColor;
+			backupLabel.ForeColor = foreColor;
 			recentLabel.ForeColor = foreColor;
 
 			if (!opening)

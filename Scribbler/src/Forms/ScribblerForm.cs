@@ -716,7 +716,7 @@ namespace Scribbler.Forms
             }
         }
 
-        private void backupClick2(object sender, EventArgs e)
+        private void backupLabelClick(object sender, EventArgs e)
         {
             PerformBackup();
         }
@@ -868,7 +868,7 @@ namespace Scribbler.Forms
             PerformSingleDocument();
         }
 
-        private void singleDocumentClick2(object sender, EventArgs e)
+        private void singleDocumentLabelClick(object sender, EventArgs e)
         {
             PerformSingleDocument();
         }
