@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using AtomicBiz.View_Models;
 using AtomicConst;
 using AtomicService.Interface;
-using DevExpress.XtraEditors;
 
 namespace Scribbler.Forms
 {
@@ -29,15 +28,7 @@ namespace Scribbler.Forms
                 {
                     if (list.SelectedItem is ChartViewModel chart)
                     {
-                        var response = bookService.OpenChart(chart);
-                        if (response.Status == 200)
-                        {
-                            GeneralHelper.OpenUrl($"https://www.writing-app.example/Charts/?chart={chart.UniqueId}", false, 0);
-                        }
-                        else
-                        {
-                            XtraMessageBox.Show(string.Format("Unable to open chart: {0}", response.Message), "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        }
+                        ScribblerForm.ShowChart(chart, bookService.OpenChart(chart));
                     }
                 }
                 catch (Exception ex)

@@ -611,6 +611,14 @@ namespace Scribbler.Forms
 				Cursor.Current = Cursors.Default;
 			}
 
+			ShowChart(model, response);
+		}
+
+		/// <summary>
+		/// Shows the uploaded chart's page, for the current chart and for one chosen in the charts dialog.
+		/// </summary>
+		internal static void ShowChart(ChartViewModel model, ChartsResponse response)
+		{
 			// The browser opens only when the service returns status 200; any other status shows
 			// its message.
 			if (response.Status == 200)
