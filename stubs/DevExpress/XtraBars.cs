@@ -252,8 +252,11 @@ namespace DevExpress.XtraBars.Docking
         {
             if (_manager.Closing(this))
             {
+                var form = FindForm();
                 Parent?.Controls.Remove(this);
                 Dispose();
+                // Mono makes another control active without focusing it when the focused close button goes: focus it, so a click into it is taken.
+                form?.ActiveControl?.Focus();
             }
         }
     }

@@ -255,13 +255,18 @@ namespace Scribbler.Tests
         public void NotePanelsCloseKeepingTheirTextAndShareTheHeight()
         {
             Open();
-            OpenItems(7);
+            OpenItems(5, 7);
             var note = Notes.Find(7);
             Type(note.RichEdit, " kept");
+            // The × takes the focus as a click on it does; the page is then selected as a click into it does.
+            All(note.Panel).OfType<Button>().Single().Focus();
             note.Panel.Close();
             Assert.Equal(0, Notes.NotesCount);
             Assert.Contains("kept", BookService.DocumentText(note.FileName));
             Assert.True(note.Panel.IsDisposed);
+            var page = Pages.Find(5).RichEdit;
+            page.Select();
+            Assert.True(page.Focused);
         }
 
         [Fact]
